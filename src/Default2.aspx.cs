@@ -167,6 +167,7 @@ public partial class app_frame_Default2 : System.Web.UI.Page
             // pass the dataset
             //----------------------------------------------------
             objMaster.ProcessOperation(parentDataset, sKeyValue, "DELETE");
+            hihDeleteClick.Value = "0";
             //----------------------------------------------------
             Session["DPK"] = null;
         }
