@@ -3,7 +3,7 @@
 # and serves src/ on http://localhost:8080/ through fastcgi-mono-server4 behind nginx.
 set -e
 cd "$(dirname "$0")"
-if ! command -v mcs fastcgi-mono-server4 nginx mariadbd > /dev/null; then
+if ! dpkg -s mono-complete mono-fastcgi-server4 nginx mariadb-server > /dev/null 2>&1; then
     apt-get update -q
     DEBIAN_FRONTEND=noninteractive apt-get install -y -q mono-complete mono-fastcgi-server4 nginx mariadb-server
 fi
