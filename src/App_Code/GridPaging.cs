@@ -93,17 +93,16 @@ public class GridPaging
     /// </summary>
     private void ShowList(DataTable records, DataRow[] controls)
     {
+        GridView grid = new GridView();
+        grid.EnableViewState = grid.AutoGenerateColumns = grid.PagerSettings.Visible = false;
+        grid.AllowPaging = true;
         HtmlInputHidden hihCurrentPageId = (HtmlInputHidden)Find("hihCurrentPageId");
-        int pageCount = Math.Max(1, (records.Rows.Count + 9) / 10);
+        int pageCount = Math.Max(1, (records.Rows.Count + grid.PageSize - 1) / grid.PageSize);
         int page;
         int.TryParse(hihCurrentPageId.Value, out page);
         page = (IsClicked("btnFirst") || IsClicked("btnfilter")) ? 1 : IsClicked("btnPrev") ? page - 1 : IsClicked("btnNext") ? page + 1 : IsClicked("btnLast") ? pageCount : page;
         page = Math.Min(Math.Max(page, 1), pageCount);
         hihCurrentPageId.Value = page.ToString();
-
-        GridView grid = new GridView();
-        grid.EnableViewState = grid.AutoGenerateColumns = grid.PagerSettings.Visible = false;
-        grid.AllowPaging = true;
         grid.PageIndex = page - 1;
         grid.EmptyDataText = "No records found.";
         foreach (DataRow control in controls)
@@ -144,9 +143,12 @@ public class GridPaging
     private string GetTreeNodes(DataTable records, string parentId, string modeColumn, string textColumn, string deleteUrl)
     {
         string ids = ",", html = "";
-        foreach (DataRow record in records.Rows)
+        if (parentId == null)
         {
-            ids += (parentId == null) ? record["af_row_id"] + "," : "";
+            foreach (DataRow record in records.Rows)
+            {
+                ids += record["af_row_id"] + ",";
+            }
         }
         foreach (DataRow record in records.Rows)
         {
