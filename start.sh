@@ -14,7 +14,7 @@ if ! mysql -e 'use appdb' 2> /dev/null; then
     mysql appdb < db/schema.sql
 fi
 dotnet build -v q -nologo site.csproj
-pkill -f fastcgi-mono-server4 || true
+while pkill -f fastcgi-mono-server4; do sleep 1; done
 MONO_IOMAP=all nohup fastcgi-mono-server4 /applications=/:"$PWD/src/" /socket=tcp:127.0.0.1:9000 > /tmp/site-fastcgi.log 2>&1 &
 nginx -p "$PWD/" -c nginx.conf -s reload 2> /dev/null || nginx -p "$PWD/" -c nginx.conf
 for i in $(seq 120); do

@@ -61,7 +61,7 @@ public partial class app_frame_Default2 : System.Web.UI.Page
             PageInfoLoad pageId = new PageInfoLoad();
 
             parentDataset = pageId.GetPageSetPageCtrlInfo(strPageSetId);
-            bool successBoolean = objMaster.ProcessOperation(parentDataset, sKeyValue, "DELETE");
+            bool successBoolean = Convert.ToString(Session["userid"]) != "" && objMaster.ProcessOperation(parentDataset, sKeyValue, "DELETE");
             Session["DPK"] = null;
             Response.Clear();
 

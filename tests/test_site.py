@@ -103,9 +103,9 @@ gone = "Carl Moss" not in admin.rows() and "Record" not in admin.page
 shown = "Record deleted successfully." in admin.post(P_btnNext_xy=1)
 check("list: delete once, the message on the next load only", gone and shown and "Record" not in admin.get(REP) and sql("select count(*) from rep") == "11")
 ajax = "Default2.aspx?DeleteAjaxTreeCall=true&pgs_id=rep&mn=mnu_rep_tree&DPK=4"
-answers = [admin.get(ajax), admin.get(ajax)]
+answers = [Browser().get(ajax), admin.get(ajax), admin.get(ajax)]
 tree = admin.get(TREE)
-check("tree: the Ajax delete answers true, then false", answers == ["true", "false"] and "Zoe Adams" not in tree and "Record could not be deleted." in tree)
+check("tree: the Ajax delete answers false signed out, true, then false", answers == ["false", "true", "false"] and "Zoe Adams" not in tree and "Record could not be deleted." in tree)
 ipp = Browser("ipp").get(REP)
 check("ipp: no Add New, the note instead", "btnAddNew" not in ipp and "IPP client" in ipp and "btnAddNewTop" in rep and 'btnAddNew"' in rep and "IPP client" not in rep)
 
