@@ -180,7 +180,7 @@ public partial class app_frame_Default2 : System.Web.UI.Page
             DropDownList ddlpageViewtype = (DropDownList)pDyn.FindControl(forms.Controls, "ddlPageViewType");
             if (ddlpageViewtype != null)
             {
-                Gridtype = ddlpageViewtype.SelectedValue.ToString();
+                Gridtype = ddlpageViewtype.SelectedValue;
             }
             GridPaging gp = new GridPaging();
             if (Gridtype == "CV")
@@ -237,7 +237,7 @@ public partial class app_frame_Default2 : System.Web.UI.Page
             string output = "";
 
             StreamReader oSR = new StreamReader(fileName);
-            output = oSR.ReadToEnd().ToString();
+            output = oSR.ReadToEnd();
             oSR.Close();
             oSR = null;
 
@@ -389,7 +389,7 @@ public partial class app_frame_Default2 : System.Web.UI.Page
         catch (Exception e0)
         {
             LogWriter.WriteLog("Error GetPageIcons:" + e0.Message);
-            l.Text = "&nbsp;<img src = " + PageIcons.strdefaulticon.ToString() + "></img>&nbsp; ";
+            l.Text = "&nbsp;<img src = " + PageIcons.strdefaulticon + "></img>&nbsp; ";
         }
         finally
         {
@@ -462,7 +462,7 @@ public partial class app_frame_Default2 : System.Web.UI.Page
     {
         string pageset_id = HttpUtility.HtmlEncode(Request.QueryString["pgs_id"].ToString());
         string mnu_id = HttpUtility.HtmlEncode(Request.QueryString["mn"].ToString());
-        if (pageset_id.ToString().Trim() == "") { PageViewtypeholder.Visible = false; return; }
+        if (pageset_id.Trim() == "") { PageViewtypeholder.Visible = false; return; }
 
         //To Get the Data Entry Page for this page
         HDDatabase hddb = new HDDatabase();
