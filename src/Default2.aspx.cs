@@ -380,11 +380,9 @@ public partial class app_frame_Default2 : System.Web.UI.Page
 
         try
         {
-            {
-                string icon_path = page_icon.geticonsfrompageset(pagesetid.Replace("'", "''"), 2);
-                page_icon = null;
-                l.Text = "&nbsp;<img src = " + icon_path + " style='vertical-align:middle;'></img>&nbsp;";
-            }
+            string icon_path = page_icon.geticonsfrompageset(pagesetid.Replace("'", "''"), 2);
+            page_icon = null;
+            l.Text = "&nbsp;<img src = " + icon_path + " style='vertical-align:middle;'></img>&nbsp;";
         }
         catch (Exception e0)
         {
